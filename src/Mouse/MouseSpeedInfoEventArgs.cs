@@ -1,0 +1,14 @@
+namespace MSMTray.Mouse
+{
+    using System;
+
+    public class MouseSpeedInfoEventArgs : EventArgs
+    {
+        public readonly int speed;
+
+        public MouseSpeedInfoEventArgs(int speed)
+        {
+            this.speed = speed;
+        }
+    }
+}
