@@ -1,8 +1,8 @@
 using System.Windows.Forms;
 
-namespace MSMTray.GUI
+namespace MSMTray.GUI.SettingDialog
 {
-    public class Form_settings : Form
+    public partial class Form_settings : Form
     {
         private GUI.SettingDialog.WPF_Form_Settings userControl11;
         private System.Windows.Forms.Integration.ElementHost elementHost1;

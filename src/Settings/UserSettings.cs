@@ -211,7 +211,7 @@ namespace MSMTray.Settings
             }
             catch (UnauthorizedAccessException)
             {
-                FileLogger.Log(FileLogSeverity.Error, FileLogFacility.Settings, "SecurityException until saving setting file " + path);
+                FileLogger.Log((byte)LogEntryLevel.Critical_Error, (byte)LogEntryType.Setting_File, "SecurityException until saving setting file " + path);
                 throw;
             }
         }
@@ -608,14 +608,14 @@ namespace MSMTray.Settings
             {
                 // Only a missing file falls back to defaults silently; setDefault replaces the
                 // just-cleared lists.
-                FileLogger.Log(FileLogSeverity.Warning, FileLogFacility.Settings, "FileNotFoundException until loading settings file, default settings will be loaded. " + fne.FileName);
+                FileLogger.Log((byte)LogEntryLevel.Non_Critical_Error, (byte)LogEntryType.Setting_File, "FileNotFoundException until loading settings file, default settings will be loaded. " + fne.FileName);
                 setDefault();
             }
             catch (UnauthorizedAccessException)
             {
                 // Defaults are applied before rethrowing, so the object is usable even though the
                 // caller receives the exception.
-                FileLogger.Log(FileLogSeverity.Error, FileLogFacility.Settings, "SecurityException until loading settings file, default settings will be loaded. " + path);
+                FileLogger.Log((byte)LogEntryLevel.Critical_Error, (byte)LogEntryType.Setting_File, "SecurityException until loading settings file, default settings will be loaded. " + path);
                 setDefault();
                 throw;
             }

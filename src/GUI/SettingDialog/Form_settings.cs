@@ -21,8 +21,6 @@ namespace MSMTray.GUI.SettingDialog
         {
             this.SettingsFileModel = SettingsFileModel;
 
-            InitializeComponent();
-           
             // The view gets this form so that Save and Cancel can close it. The settings object is
             // passed through unchanged.
             view = new WPF_Form_Settings(debug,this,this.SettingsFileModel, mgr);

@@ -1,3 +1,4 @@
+using System;
 using MSMTray.Mouse;
 using MSMTray.Settings;
 
@@ -9,7 +10,7 @@ namespace MSMTray.GUI.SettingDialog
     /// Since the settings are a central data source it is not durable to copy the data
     /// it is better to send a reference to the gui.
     /// </summary>
-    public class SaveSettingsEventArgs
+    public class SaveSettingsEventArgs : EventArgs
     {
         public UserSettings settings;
         public RawInputPointerDeviceManager mouse_input_device_manager;
@@ -20,6 +21,15 @@ namespace MSMTray.GUI.SettingDialog
         {
             this.settings = aktUserSettings;
             this.mouse_input_device_manager = rpim;
+        }
+
+        /// <summary>
+        /// Holds the same settings reference, not a copy.
+        /// </summary>
+        public SaveSettingsEventArgs(UserSettings settings)
+            : base()
+        {
+            this.settings = settings;
         }
 
     }

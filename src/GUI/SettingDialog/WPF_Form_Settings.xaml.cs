@@ -273,20 +273,4 @@ namespace MSMTray.GUI.SettingDialog
             }
         }
     }
-
-    /// <summary>
-    /// Event arguments containing the settings on saving settings
-    /// </summary>
-    public class SaveSettingsEventArgs : EventArgs
-    {
-        public readonly UserSettings settings;
-        /// <summary>
-        /// Holds the same settings reference, not a copy.
-        /// </summary>
-        public SaveSettingsEventArgs(UserSettings settings)
-            : base()
-        {
-            this.settings = settings;
-        }
-    }
 }

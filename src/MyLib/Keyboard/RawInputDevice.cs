@@ -5,4 +5,8 @@ namespace MyLib.Keyboard
     /// </summary>
     internal delegate void ALT_STRG_NUM_pressedHeander(int NUM);
     public delegate void RawKeyEventHandler(object sender, RawKeyEventArgs args);
+
+    public class RawKeyEventArgs : System.EventArgs
+    {
+    }
 }
