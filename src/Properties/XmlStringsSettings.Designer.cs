@@ -48,7 +48,7 @@ namespace MSMTray.Properties {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die Settings ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die MouseSpeedAppTray ähnelt.
         /// </summary>
         internal static string Settings__RootNode {
             get {
@@ -129,7 +129,7 @@ namespace MSMTray.Properties {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die DefaultValue ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die value ähnelt.
         /// </summary>
         internal static string Settings_Default_Value_Attribute {
             get {
