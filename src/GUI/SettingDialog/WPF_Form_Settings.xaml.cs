@@ -60,7 +60,8 @@ namespace MSMTray.GUI.SettingDialog
             grid_AutomodeModule.Children.Add(autoprofileModule);
 
 
-            comboBox1_Language.ItemsSource = LanguageBuffer.Instance.Languages;
+            comboBox1_Language.ItemsSource = LanguageBuffer.Instance.Languages.Cast<System.Collections.DictionaryEntry>()
+                .Select(l => new LanguageComboBoxElement((string)l.Value, (string)l.Key)).ToList();
             // SelectedValuePath is Code, so this selects the entry whose Code equals the stored
             // language.
             comboBox1_Language.SelectedValue = tmpUserSettings.Language;
