@@ -72,13 +72,14 @@ namespace MSMTray.Mouse
                 if (readRawInput(m.LParam, out rawInput) && rawInput.Header.dwType == (int)RawInputType.Mouse)
                 {
                     string deviceName = getDeviceName(rawInput.Header.hDevice);
+                    DateTime now = DateTime.UtcNow;
 
                     // Input that no device sent, such as injected input, has no name and is passed over.
                     if (deviceName != null && deviceName != this.lastMouse
-                        && (DateTime.UtcNow - this.lastEventTime).TotalMilliseconds >= this.interval)
+                        && (now - this.lastEventTime).TotalMilliseconds >= this.interval)
                     {
                         this.lastMouse = deviceName;
-                        this.lastEventTime = DateTime.UtcNow;
+                        this.lastEventTime = now;
 
                         if (this.RawInputEvent != null)
                         {
