@@ -15,7 +15,7 @@ namespace MSMTray.Tests
 
             Assert.Equal("1.1.0.0", cv.version);
             Assert.Equal("Stand-in release notes.", cv.Info);
-            Assert.Equal("http://updateinfo.msm-maker.example/download.html", cv.DownloadLocation);
+            Assert.Equal("https://updateinfo.msm-maker.example/download.html", cv.DownloadLocation);
             Assert.True(Updater.isNewer(typeof(Updater).Assembly.GetName().Version.ToString(), cv.version));
         }
 
@@ -28,7 +28,9 @@ namespace MSMTray.Tests
         [InlineData("1.2.3.4", "1.2.3.4", false)]
         [InlineData("1.0.5.0", "1.1", true)]
         [InlineData("1.0.5.0", "1.0", false)]
-        public void isNewerComparesMinorBuildAndRevisionThatBothHave(string current, string server, bool newer)
+        [InlineData("1.9.0.0", "2.0.0.0", true)]
+        [InlineData("2.0.0.0", "1.9.9.9", false)]
+        public void isNewerComparesEachPartThatBothHave(string current, string server, bool newer)
         {
             Assert.Equal(newer, Updater.isNewer(current, server));
         }

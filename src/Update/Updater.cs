@@ -7,7 +7,7 @@ namespace MSMTray.Update
 
     class Updater
     {
-        private static string UpdateServerUrl = "http://updateinfo.msm-maker.example/updateinfo.xml";
+        private static string UpdateServerUrl = "https://updateinfo.msm-maker.example/updateinfo.xml";
 
         public static CurrentVersion checkUpdates()
         {
@@ -74,6 +74,15 @@ namespace MSMTray.Update
         {
             string[] cv = currentVersion.Split('.');
             string[] sv = serverVersion.Split('.');
+
+            if (int.Parse(sv[0]) > int.Parse(cv[0]))
+            {
+                return true;
+            }
+            if (int.Parse(sv[0]) < int.Parse(cv[0]))
+            {
+                return false;
+            }
 
             if (
                 (cv.Count() >= 2) && (sv.Count() >= 2)
