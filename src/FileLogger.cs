@@ -31,8 +31,9 @@ namespace MSMTray
         }
         public LogEntry(byte level, byte sourceType, String text)
         {
-            // The "u" pattern is sortable, so log lines stay in order under plain text sorting.
-            this.timestamp = DateTime.Now.ToString("u");
+            // The "u" pattern is sortable, so log lines stay in order under plain text sorting. It
+            // marks the time as UTC, so UTC is taken.
+            this.timestamp = DateTime.UtcNow.ToString("u");
             this.level = level;
             this.sourceType = sourceType;
             this.text = text;

@@ -396,8 +396,10 @@ namespace MSMTray
         public void showSettingDialog()
         {
             // The dialog edits a deep copy. Live settings change only when it raises SaveSettings.
-            Form_settings fs = new Form_settings(this.debugmode, this.settings.deepCopy(), this.mgr, 670, 635);
-            fs.ShowDialog();
+            using (Form_settings fs = new Form_settings(this.debugmode, this.settings.deepCopy(), this.mgr, 670, 635))
+            {
+                fs.ShowDialog();
+            }
         }
 
         #endregion
@@ -522,29 +524,32 @@ namespace MSMTray
         
         public static void setAutoStart(bool set)
         {
-            RegistryKey runKey = Registry.CurrentUser.CreateSubKey(MSMTray.Properties.const_values.Default.AUTOSTART_RUN_LOCATION);
-            
-            if (set)
+            using (RegistryKey runKey = Registry.CurrentUser.CreateSubKey(MSMTray.Properties.const_values.Default.AUTOSTART_RUN_LOCATION))
             {
-                runKey.SetValue(MSMTray.Properties.const_values.Default.AUTOSTART_APP_KEYNAME, Application.ExecutablePath);
-            }
-            else
-            {
-                // DeleteValue throws if the entry does not exist.
-                runKey.DeleteValue(MSMTray.Properties.const_values.Default.AUTOSTART_APP_KEYNAME);
+                if (set)
+                {
+                    runKey.SetValue(MSMTray.Properties.const_values.Default.AUTOSTART_APP_KEYNAME, Application.ExecutablePath);
+                }
+                else
+                {
+                    // DeleteValue throws if the entry does not exist.
+                    runKey.DeleteValue(MSMTray.Properties.const_values.Default.AUTOSTART_APP_KEYNAME);
+                }
             }
         }
 
         public static bool isAutoStartEnabled()
         {
-            RegistryKey runKey = Registry.CurrentUser.OpenSubKey(MSMTray.Properties.const_values.Default.AUTOSTART_RUN_LOCATION);
-            
-            if (runKey == null)
+            string keyvalue;
+            using (RegistryKey runKey = Registry.CurrentUser.OpenSubKey(MSMTray.Properties.const_values.Default.AUTOSTART_RUN_LOCATION))
             {
-                return false;
-            }
+                if (runKey == null)
+                {
+                    return false;
+                }
             
-            string keyvalue = (string) runKey.GetValue(MSMTray.Properties.const_values.Default.AUTOSTART_APP_KEYNAME);
+                keyvalue = (string) runKey.GetValue(MSMTray.Properties.const_values.Default.AUTOSTART_APP_KEYNAME);
+            }
             if (keyvalue == null)
             {
                 return false;
@@ -595,12 +600,15 @@ namespace MSMTray
             str += "WMI Win32_PointingDevice\r\n";
             str += "------------------------\r\n\r\n\r\n";
 
-            ManagementObjectSearcher win32_searcher = new ManagementObjectSearcher("Select * from Win32_PointingDevice");
-            foreach (ManagementObject obj in win32_searcher.Get())
+            using (ManagementObjectSearcher win32_searcher = new ManagementObjectSearcher("Select * from Win32_PointingDevice"))
+            using (ManagementObjectCollection devices = win32_searcher.Get())
             {
-                // A null WMI property adds nothing to the concatenated line.
-                str += (string)obj.GetPropertyValue("Manufacturer") + "  -  " + (string)obj.GetPropertyValue("Name") + "  -  " + (string)obj.GetPropertyValue("DeviceID") + "\n";
-                str += obj.GetText(TextFormat.Mof) + "\r\n";
+                foreach (ManagementObject obj in devices)
+                {
+                    // A null WMI property adds nothing to the concatenated line.
+                    str += (string)obj.GetPropertyValue("Manufacturer") + "  -  " + (string)obj.GetPropertyValue("Name") + "  -  " + (string)obj.GetPropertyValue("DeviceID") + "\n";
+                    str += obj.GetText(TextFormat.Mof) + "\r\n";
+                }
             }
 
             return str;

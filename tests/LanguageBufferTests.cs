@@ -16,6 +16,7 @@ namespace MSMTray.Tests
             { "WPF_Settings_AutomodeMain", "button_add_current_mouse" },
             { "WPF_Settings_AutomodeMain", "button_show_mouse_select_dialog" },
             { "WPF_Settings_AutomodeMain", "label_last_moved_mouse" },
+            { "WPF_Settings_Add_Profil", "button1" },
             { "WPF_Automode_Mouse_Select", "column1.Header" }, { "WPF_Automode_Mouse_Select", "column2.Header" },
             { "WPF_Automode_Mouse_Select", "column3.Header" }, { "WPF_Automode_Mouse_Select", "button_cancel" },
             { "WPF_Automode_Mouse_Select", "button_add" },

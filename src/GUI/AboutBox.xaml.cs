@@ -26,10 +26,11 @@ namespace MSMTray.GUI
 
 
             Assembly a = Assembly.GetExecutingAssembly();
-            Stream s = a.GetManifestResourceStream("MSMTray.license.txt");
-            StreamReader sr = new StreamReader(s);
-
-            this.TextBox_license.Text = sr.ReadToEnd();
+            using (Stream s = a.GetManifestResourceStream("MSMTray.license.txt"))
+            using (StreamReader sr = new StreamReader(s))
+            {
+                this.TextBox_license.Text = sr.ReadToEnd();
+            }
         }
 
         private void Button_Close_Click(object sender, RoutedEventArgs e)

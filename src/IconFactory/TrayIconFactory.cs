@@ -5,6 +5,8 @@ namespace MSMTray.IconFactory
     using System.Drawing.Drawing2D;
     using System.Drawing.Text;
     using System.IO;
+    using System.Linq;
+    using System.Runtime.InteropServices;
 
     public class TrayIconFactory
     {
@@ -18,6 +20,9 @@ namespace MSMTray.IconFactory
 
         private Icon[] traySpeedIconsAuto = null;
         private Icon[] traySpeedIconsManual = null;
+
+        [DllImport("User32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
 
         public TrayIconFactory()
         {
@@ -65,7 +70,16 @@ namespace MSMTray.IconFactory
 
         private void createTraySpeedIcons()
         {
-            
+            // Icons made by FromHandle do not own their handles, so the last set's are destroyed
+            // here. The tray is given one of the new icons right after.
+            if (traySpeedIconsAuto != null)
+            {
+                foreach (Icon ico in traySpeedIconsAuto.Concat(traySpeedIconsManual))
+                {
+                    DestroyIcon(ico.Handle);
+                }
+            }
+
             traySpeedIconsAuto = new Icon[20];
             traySpeedIconsManual = new Icon[20];
 
@@ -91,7 +105,13 @@ namespace MSMTray.IconFactory
                 Bitmap bm = new Bitmap(16, 16, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                 Graphics g = Graphics.FromImage(bm);
                 g.Clear(Color.FromArgb(0, 0, 0, 0));
-                return Icon.FromHandle(bm.GetHicon());
+                g.Dispose();
+                IntPtr hicon = bm.GetHicon();
+                bm.Dispose();
+                // The copy owns its handle and frees it with the caller's icon.
+                Icon icon = (Icon)Icon.FromHandle(hicon).Clone();
+                DestroyIcon(hicon);
+                return icon;
             }
         }
 
@@ -105,16 +125,18 @@ namespace MSMTray.IconFactory
             {
                 foreach (Icon ico in traySpeedIconsAuto)
                 {
-                    fs = new FileStream(Path.Combine(di.FullName, "traySpeedIcon_" + Convert.ToString(ico.GetHashCode()) + ".ico"), FileMode.OpenOrCreate);
-                    ico.Save(fs);
-                    fs.Close();
+                    using (fs = new FileStream(Path.Combine(di.FullName, "traySpeedIcon_" + Convert.ToString(ico.GetHashCode()) + ".ico"), FileMode.OpenOrCreate))
+                    {
+                        ico.Save(fs);
+                    }
                 }
 
                 foreach (Icon ico in traySpeedIconsManual)
                 {
-                    fs = new FileStream(Path.Combine(di.FullName, "traySpeedIcon_" + Convert.ToString(ico.GetHashCode()) + ".ico"), FileMode.OpenOrCreate);
-                    ico.Save(fs);
-                    fs.Close();
+                    using (fs = new FileStream(Path.Combine(di.FullName, "traySpeedIcon_" + Convert.ToString(ico.GetHashCode()) + ".ico"), FileMode.OpenOrCreate))
+                    {
+                        ico.Save(fs);
+                    }
                 }
             }
         }
@@ -144,6 +166,10 @@ namespace MSMTray.IconFactory
             {
                 g.Clear(Color.FromArgb(0, 0, 0, 0));
 
+                if (font != null)
+                {
+                    font.Dispose();
+                }
                 font = new Font(fontfamily, i, fontstyle);
 
                 g.DrawString(numberString, font, brush, drawRect, drawFormat);
@@ -172,12 +198,19 @@ namespace MSMTray.IconFactory
 
             }
 
-            font = new Font(fontfamily, font.Size - 1, fontstyle);
+            Font lastFont = font;
+            font = new Font(fontfamily, lastFont.Size - 1, fontstyle);
+            lastFont.Dispose();
 
             g.Clear(Color.FromArgb(0, 0, 0, 0));
 
             g.DrawString(numberString, font, brush, drawRect, drawFormat);
-            
+
+            font.Dispose();
+            drawFormat.Dispose();
+            pen.Dispose();
+            brush.Dispose();
+            g.Dispose();
 
             return bm;
         }

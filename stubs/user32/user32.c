@@ -1,13 +1,15 @@
 /*
  * Stand-in for Windows' User32.dll, so that MSMTray's own code runs on Linux under Mono. It is
  * not Windows' code: it exports only the functions, names and argument forms that MSMTray's
- * P/Invokes use (MouseSpeed, RawInputPointerDeviceManager).
+ * P/Invokes use (MouseSpeed, RawInputPointerDeviceManager, TrayIconFactory).
  *
  * - Mouse speed: SPI_SETMOUSESPEED keeps the speed it is given (1..20), SPI_GETMOUSESPEED writes
  *   it back. It starts at 10.
  * - Raw input: the mice are named by the environment variable USER32_STUB_MICE, one device
  *   interface name per mouse, separated by ';'. Mouse i (counted from 0) has the handle i + 1.
  *   GetRawInputData takes the HRAWINPUT of a WM_INPUT to be the handle of the mouse that moved.
+ * - DestroyIcon: under Mono an icon handle is a libgdiplus image that Mono copies when it makes the
+ *   Icon, so there is nothing of Windows' to free. It fails only for a null handle.
  *
  * Built by the README's command as libUser32.so, which Mono finds for DllImport("User32.dll").
  */
@@ -242,4 +244,14 @@ UINT GetRawInputData(HANDLE hRawInput, UINT uiCommand, void *pData, UINT *pcbSiz
     input.header.hDevice = hRawInput;
     memcpy(pData, &input, sizeof(input));
     return sizeof(RAWINPUT);
+}
+
+BOOL DestroyIcon(HANDLE hIcon)
+{
+    if (hIcon == NULL)
+    {
+        errno = ERROR_INVALID_HANDLE;
+        return 0;
+    }
+    return 1;
 }

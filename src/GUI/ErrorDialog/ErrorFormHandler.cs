@@ -16,10 +16,7 @@ namespace MSMTray.GUI.ErrorDialog
             erFrm.TextBox_ErrorMessage.Text = "";
             foreach (String msg in errorMesages)
             {
-                for (int i = 1; i < 20; i++)
-                {
-                    erFrm.TextBox_ErrorMessage.Text += msg;
-                }
+                erFrm.TextBox_ErrorMessage.Text += msg + Environment.NewLine;
             }
             erFrm.Show();
         }

@@ -87,6 +87,15 @@ namespace MSMTray.GUI.SettingDialog
 
             LanguageBuffer.LanguageChange += new LanguageChangeEventHandler(setLanguage);
 
+            // These events outlive the dialog, so its handlers leave them when the hosting form closes.
+            parentForm.FormClosed += (sender, e) =>
+            {
+                SystemEvents.UserPreferenceChanged -= new UserPreferenceChangedEventHandler(OnUserPreferenceChanged);
+                MouseSpeed.SpeedChange -= new SpeeChangeEventHandler(OnSpeedChanged);
+                LanguageBuffer.LanguageChange -= new LanguageChangeEventHandler(setLanguage);
+                mgr.RawInputEvent -= new RawInputPointerEventHandler(autoprofileModule.OnRawInputEvent);
+            };
+
             // update mouse speed info label
             updateCurrentSpeedLable();
 

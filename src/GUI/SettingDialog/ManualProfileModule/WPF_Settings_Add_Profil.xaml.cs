@@ -16,8 +16,8 @@ namespace MSMTray.GUI.SettingDialog.ManualProfileModule
         {
             this.refForm = refForm;
             this.InitializeComponent();
-            setLanguage("de");
             this.button1.Content = "efgwegwegwe";
+            setLanguage("de");
         }
 
         private void button1_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -27,13 +27,13 @@ namespace MSMTray.GUI.SettingDialog.ManualProfileModule
 
 
         /// <summary>
-        /// Looks up the button text by this control's Name and the button's Name.
+        /// Looks up the button text by this control's type name and the button's Name.
         /// </summary>
         private void setLanguage(string languageCode)
         {
             LanguageBuffer lb = new LanguageBuffer(languageCode);
 
-            this.button1.Content = lb.getTranslation(this.Name, this.button1.Name);
+            this.button1.Content = lb.getTranslation(this.GetType().Name, this.button1.Name);
         }
     }
 }
