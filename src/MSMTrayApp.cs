@@ -121,8 +121,6 @@ namespace MSMTray
         [STAThread]
         public static void Main(string[] astrArg)
         {
-            // The argument list is copied before it is turned into a lookup.
-            astrArg = astrArg.ToList().ToArray(); 
             // Only the presence of a switch matters, so the values stay empty. Keys are
             // lowercased, so "/D" and "/d" match alike, but passing both throws, because
             // ToDictionary rejects duplicate keys.
@@ -130,7 +128,7 @@ namespace MSMTray
 
             
             // True means this process created the named mutex, so no other instance holds it.
-            if(MSMTrayApp.isAppInctaceRunning() == true)
+            if(MSMTrayApp.isFirstAppInstance() == true)
             {
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
@@ -510,12 +508,12 @@ namespace MSMTray
 
         #region handle single instance->
 
-        static bool isAppInctaceRunning()
+        static bool isFirstAppInstance()
         {
-            bool isRunning;
+            bool createdNew;
             // The mutex is kept in a static field so it stays alive and held for the whole run.
-            instanceMutex = new Mutex(false, Properties.const_values.Default.MUTEX_INSTANCE_NAME, out isRunning);
-            return isRunning;
+            instanceMutex = new Mutex(false, Properties.const_values.Default.MUTEX_INSTANCE_NAME, out createdNew);
+            return createdNew;
         }
 
         #endregion
