@@ -117,15 +117,13 @@ namespace MSMTray.IconFactory
 
         public void saveIconsToFolder(string path) 
         {
-            FileStream fs= null;
-
             DirectoryInfo di = Directory.CreateDirectory(path);
 
             if (di.Exists)
             {
                 foreach (Icon ico in traySpeedIconsAuto)
                 {
-                    using (fs = new FileStream(Path.Combine(di.FullName, "traySpeedIcon_" + Convert.ToString(ico.GetHashCode()) + ".ico"), FileMode.OpenOrCreate))
+                    using (FileStream fs = new FileStream(Path.Combine(di.FullName, "traySpeedIcon_" + Convert.ToString(ico.GetHashCode()) + ".ico"), FileMode.OpenOrCreate))
                     {
                         ico.Save(fs);
                     }
@@ -133,7 +131,7 @@ namespace MSMTray.IconFactory
 
                 foreach (Icon ico in traySpeedIconsManual)
                 {
-                    using (fs = new FileStream(Path.Combine(di.FullName, "traySpeedIcon_" + Convert.ToString(ico.GetHashCode()) + ".ico"), FileMode.OpenOrCreate))
+                    using (FileStream fs = new FileStream(Path.Combine(di.FullName, "traySpeedIcon_" + Convert.ToString(ico.GetHashCode()) + ".ico"), FileMode.OpenOrCreate))
                     {
                         ico.Save(fs);
                     }

@@ -144,10 +144,8 @@ namespace MSMTray.Settings
 
         /// <summary>
         /// Overwrites the file at path. Element names come from XmlStringsSettings and must match
-        /// what load_v2 queries. The root name "MouseSpeedAppTray" and the attribute name "value"
-        /// are literals here, so they must equal Settings__RootNode and
-        /// Settings_Default_Value_Attribute for load_v2 to find anything. Only
-        /// UnauthorizedAccessException is logged; it and every other failure reach the caller.
+        /// what load_v2 queries. Only UnauthorizedAccessException is logged; it and every other
+        /// failure reach the caller.
         /// </summary>
         public void save()
         {
@@ -164,7 +162,7 @@ namespace MSMTray.Settings
 
                     writer.WriteStartDocument(); //Der Einstiegstag (ab hier wird geschrieben)
                     writer.WriteComment("Do not change settings manually!");
-                    writer.WriteStartElement("MouseSpeedAppTray");
+                    writer.WriteStartElement(XmlStringsSettings.Settings__RootNode);
                     writer.WriteAttributeString("version", "1.0");
 
                     writer.WriteStartElement(XmlStringsSettings.Settings_GeneralSettings_Main_Node);
@@ -223,7 +221,7 @@ namespace MSMTray.Settings
         private void addSettingNode(XmlWriter writer, string key, string value)
         {
             writer.WriteStartElement(key);
-            writer.WriteAttributeString("value", value);
+            writer.WriteAttributeString(XmlStringsSettings.Settings_Default_Value_Attribute, value);
             writer.WriteEndElement();
         }
 
@@ -241,8 +239,7 @@ namespace MSMTray.Settings
             XmlDocument xdoc = new XmlDocument();
             // With no resolver, external DTDs and entities referenced by the file are not fetched.
             xdoc.XmlResolver = null;
-            try { xdoc.Load(this.path); }
-            catch (Exception) { throw; }
+            xdoc.Load(this.path);
 
             XmlNode sc = xdoc.DocumentElement;
             XmlNode n = null;
@@ -274,7 +271,7 @@ namespace MSMTray.Settings
                     // Parses the signed ARGB integer that save writes.
                     if ((int.TryParse(a.Value, out value)))
                     {
-                        this.autoIconColor = Color.FromArgb(Convert.ToInt32(value));
+                        this.autoIconColor = Color.FromArgb(value);
                     }
 
                 }
@@ -289,7 +286,7 @@ namespace MSMTray.Settings
                     int value;
                     if ((int.TryParse(a.Value, out value)))
                     {
-                        this.manualIconColor = Color.FromArgb(Convert.ToInt32(value));
+                        this.manualIconColor = Color.FromArgb(value);
                     }
 
                 }
@@ -640,8 +637,7 @@ namespace MSMTray.Settings
             }
 
             System.Runtime.Serialization.DataContractSerializer serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(UserSettings));
-            Stream stream = new MemoryStream();
-            using (stream)
+            using (Stream stream = new MemoryStream())
             {
                 serializer.WriteObject(stream, this);
                 // Rewinds to the start so ReadObject reads what WriteObject just wrote.

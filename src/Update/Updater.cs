@@ -19,22 +19,14 @@ namespace MSMTray.Update
             XmlReaderSettings readerSettings = new XmlReaderSettings();
             readerSettings.DtdProcessing = DtdProcessing.Ignore;
 
-            try
+            using (XmlReader reader = XmlReader.Create(UpdateServerUrl, readerSettings))
             {
-                using (XmlReader reader = XmlReader.Create(UpdateServerUrl, readerSettings))
-                {
-                    doc.Load(reader);
-                }
-            }
-            catch (Exception)
-            {
-                throw;
+                doc.Load(reader);
             }
 
 
             XmlNode root = doc.DocumentElement;
             XmlNode curNode = null;
-            XmlNodeList nodeList = null;
 
             CurrentVersion cv = new CurrentVersion();
 
@@ -61,9 +53,7 @@ namespace MSMTray.Update
 
             TimeMeasurement.Stop();
             TimeSpan ts2 = TimeMeasurement.Elapsed;
-            string measuredTime = String.Format("{0:00}:{1:00}:{2:00}.{3:00}", ts2.Hours, ts2.Minutes, ts2.Seconds, ts2.Milliseconds / 10);
-
-            cv.duration = measuredTime;
+            cv.duration = String.Format("{0:00}:{1:00}:{2:00}.{3:00}", ts2.Hours, ts2.Minutes, ts2.Seconds, ts2.Milliseconds / 10);
 
 
 

@@ -211,7 +211,7 @@ namespace MSMTray.GUI.SettingDialog
         /// <returns>drawing color</returns>
         private System.Drawing.Color convertColorPickerToSettings(System.Windows.Media.Color color)
         {
-            return System.Drawing.Color.FromArgb((int)color.A, (int)color.R, (int)color.G, (int)color.B);
+            return System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B);
         }
 
 

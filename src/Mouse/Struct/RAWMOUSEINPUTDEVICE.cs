@@ -28,11 +28,11 @@ namespace MSMTray.Mouse.Struct
         /// <param name="windowHandle">Das Windows-Handle des Fenster welches benachrichtgt wird</param>
         public RAWMOUSEINPUTDEVICE(IntPtr windowHandle)
         {
-            usUsagePage = (ushort)DefinesForMouse.HID_USAGE_PAGE_GENERIC;
-            usUsage = (ushort)DefinesForMouse.HID_USAGE_GENERIC_MOUSE;
+            usUsagePage = DefinesForMouse.HID_USAGE_PAGE_GENERIC;
+            usUsage = DefinesForMouse.HID_USAGE_GENERIC_MOUSE;
             // With the input-sink flag, input arrives even when the window is not in the
             // foreground. This needs a valid hwndTarget.
-            dwFlags = (uint)DefinesForMouse.RIDEV_INPUTSINK;
+            dwFlags = DefinesForMouse.RIDEV_INPUTSINK;
             hwndTarget = windowHandle;
         }
 

@@ -120,14 +120,13 @@ namespace MyLib.wmi
             // path whose key comes after '='.
             foreach (ManagementObject usb in moSearch.Get())
             {
-                String quotes = '\u0022'.ToString();
                 // Double quotes are stripped so that only the bare key value remains after the
                 // split.
-                String dependant = usb["Dependent"].ToString().Replace(quotes, "");
-                Array split = dependant.Split('=');
+                String dependant = usb["Dependent"].ToString().Replace("\"", "");
+                String[] split = dependant.Split('=');
                 // Only quotes are escaped here, not backslashes, because the key taken from the
                 // object path already carries its backslashes doubled.
-                dependant = split.GetValue(1).ToString().Replace("'", "\\'");
+                dependant = split[1].Replace("'", "\\'");
 
                 // Collect general informatione about usb device
                 ManagementObjectSearcher query = new ManagementObjectSearcher("Select * From Win32_PnPEntity Where DeviceID = '" + dependant + "'");
