@@ -134,8 +134,7 @@ namespace MSMTray.Language
         {
             // InstalledUICulture is the UI language of the OS install, not the current user's
             // choice.
-            System.Globalization.CultureInfo currentCeIn = System.Globalization.CultureInfo.InstalledUICulture;
-            return currentCeIn.Name;
+            return System.Globalization.CultureInfo.InstalledUICulture.Name;
         }
 
         public static string getDefaultLanguageCode()

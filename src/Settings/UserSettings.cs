@@ -166,7 +166,7 @@ namespace MSMTray.Settings
                     writer.WriteAttributeString("version", "1.0");
 
                     writer.WriteStartElement(XmlStringsSettings.Settings_GeneralSettings_Main_Node);
-                    addSettingNode(writer, XmlStringsSettings.Settings_Language_Node, Convert.ToString(language));
+                    addSettingNode(writer, XmlStringsSettings.Settings_Language_Node, language);
                     addSettingNode(writer, XmlStringsSettings.Settings_AutoIconColor_Node, Convert.ToString(autoIconColor.ToArgb()));
                     addSettingNode(writer, XmlStringsSettings.Settings_NormalColor_Node, Convert.ToString(manualIconColor.ToArgb()));
                     // Booleans come out as "True" or "False", which bool.TryParse in load_v2
